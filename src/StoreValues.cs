@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StoreValues : MonoBehaviour
+{
+    [HideInInspector]
+
+    void Update()
+	{
+		
+	}
+}
