@@ -61,6 +61,23 @@ public partial class NonRewardedRestartAd : MonoBehaviour
         sceneManager.RestartScene();
     }
 
+    void ShowAd()
+    {
+        if (Monetization.IsReady(placementId))
+        {
+            ShowAdCallbacks options = new ShowAdCallbacks();
+            options.finishCallback = HandleShowResult;
+            ShowAdPlacementContent ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
+            ad.Show(options);
+        }
+        else
+        {
+            // With no ad ready the restart still happens, and the miss is logged.
+            ShowRestartScene();
+            LogRestartAdFailed();
+        }
+    }
+
     void HandleShowResult(ShowResult result)
     {
         // Finished and Skipped both restart and log Ad_Restart. Other results do nothing.

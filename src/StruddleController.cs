@@ -1,3 +1,4 @@
+using _1EasyParking.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 
