@@ -14,13 +14,16 @@ public static class Scenes
 {
     public static readonly string[] BuildOrder = { "Home", "Level1", "Level2", "LoadingScene", "SpinnerScene" };
 
-    public static void Register()
+    /// <summary>Adds the scenes in build order; extra, when given, adds to a scene after its layout.</summary>
+    public static void Register(Action<string> extra = null)
     {
-        Host.AddScene("Home", Home);
-        Host.AddScene("Level1", Level);
-        Host.AddScene("Level2", Level);
-        Host.AddScene("LoadingScene", Loading);
-        Host.AddScene("SpinnerScene", Spinner);
+        Action[] builders = { Home, Level, Level, Loading, Spinner };
+        for (int i = 0; i < BuildOrder.Length; i++)
+        {
+            string name = BuildOrder[i];
+            Action build = builders[i];
+            Host.AddScene(name, () => { build(); extra?.Invoke(name); });
+        }
     }
 
     public static GameObject Make(string name, Transform parent = null, bool active = true)
@@ -149,7 +152,7 @@ public static class Scenes
     }
 
     /// <summary>Level1 and Level2: the HUD, one park zone and one truck.</summary>
-    static void Level()
+    public static void Level()
     {
         IapListener(null);
         var hud = Make("HUD").transform;

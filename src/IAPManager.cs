@@ -19,10 +19,11 @@ public class IAPManager : MonoBehaviour
     void Awake()
     {     
         sceneManager = FindObjectOfType<MySceneManager>();
+        // Restored in Awake, before any Start, as ParkingManager reads goldenLive in its Awake.
+        RestorePurchases();
     }
 
-    // Start is called before the first frame update
-    void Start()
+    void RestorePurchases()
     {
         if(PrefCrypt.GetBool("BuyLevels"))
         {

@@ -10,21 +10,21 @@ public static class Game
     public static string DataPath;
 
     /// <summary>A fresh run at Home with nothing saved (or what saved prepares before the start).</summary>
-    public static void Start(Action saved = null)
+    public static void Start(Action saved = null, Action<string> extra = null)
     {
         DataPath = Path.Combine(Path.GetTempPath(), "truck-tests", Guid.NewGuid().ToString());
         Directory.CreateDirectory(DataPath);
         Host.Reset(DataPath);
         saved?.Invoke();
-        Scenes.Register();
+        Scenes.Register(extra);
         Host.Start();
         Host.Frame();
     }
 
     /// <summary>A fresh run, then straight into a level as its loader would bring it up.</summary>
-    public static void Level(string scene = "Level1", Action saved = null)
+    public static void Level(string scene = "Level1", Action saved = null, Action extra = null)
     {
-        Start(saved);
+        Start(saved, name => { if (name == scene) extra?.Invoke(); });
         Load(scene);
     }
 
@@ -45,10 +45,10 @@ public static class Game
         Host.Frame();
     }
 
-    /// <summary>Puts the vehicle on the zone with the given turn and speed, and lets the zone's trigger report it.</summary>
-    public static void Park(Transform vehicle, Transform zone, float turn = 0, float speed = 0)
+    /// <summary>Puts the vehicle on the zone with the given turn, speed and sideways offset, and lets the zone's trigger report it.</summary>
+    public static void Park(Transform vehicle, Transform zone, float turn = 0, float speed = 0, float offset = 0)
     {
-        vehicle.position = zone.position;
+        vehicle.position = zone.position + new Vector3(offset, 0, 0);
         vehicle.rotation = zone.rotation * Quaternion.Euler(0, turn, 0);
         vehicle.GetComponent<Rigidbody>().velocity = vehicle.forward * speed;
         Host.Physics(zone.GetChild(0).gameObject, "OnTriggerStay", vehicle.GetChild(0).GetComponent<Collider>());
