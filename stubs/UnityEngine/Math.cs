@@ -76,8 +76,8 @@ namespace UnityEngine
                 double m12 = 2 * (y * z - w * x), m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y);
                 double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
                 double m20 = 2 * (x * z - w * y), m00 = 1 - 2 * (y * y + z * z);
-                double sinX = Math.Clamp(-m12, -1, 1), ex = Math.Asin(sinX), ey, ez;
-                if (Math.Abs(sinX) > 0.99999) { ey = Math.Atan2(-m20, m00); ez = 0; }
+                double cosX = Math.Sqrt(m10 * m10 + m11 * m11), ex = Math.Atan2(-m12, cosX), ey, ez;
+                if (cosX < 1e-5) { ey = Math.Atan2(-m20, m00); ez = 0; }
                 else { ey = Math.Atan2(m02, m22); ez = Math.Atan2(m10, m11); }
                 return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
