@@ -34,8 +34,8 @@ public partial class NonRewardedRestartAd : MonoBehaviour
 
     void Start()
     {
-       // This gate uses unlockLevels rather than removeAds, and needs a build index above 4.
-       if (!iapValue.unlockLevels && (sceneIndexNum > 4))
+       // Like the other ad buttons, this gate uses removeAds, and needs a build index above 4.
+       if (!iapValue.removeAds && (sceneIndexNum > 4))
        {
         if (Monetization.isSupported)
         {

@@ -9,7 +9,8 @@ public static class Game
 {
     public static string DataPath;
 
-    /// <summary>A fresh run at Home with nothing saved (or what saved prepares before the start).</summary>
+    /// <summary>A fresh run at Home with nothing saved (or what saved prepares before the start);
+    /// more levels, built as Level1 is, stand at build indexes 5 to 11.</summary>
     public static void Start(Action saved = null, Action<string> extra = null)
     {
         DataPath = Path.Combine(Path.GetTempPath(), "truck-tests", Guid.NewGuid().ToString());
@@ -17,6 +18,11 @@ public static class Game
         Host.Reset(DataPath);
         saved?.Invoke();
         Scenes.Register(extra);
+        for (int i = 5; i <= 11; i++)
+        {
+            string name = "Level" + i;
+            Host.AddScene(name, () => { Scenes.Level(); extra?.Invoke(name); });
+        }
         Host.Start();
         Host.Frame();
     }
