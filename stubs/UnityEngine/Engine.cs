@@ -155,7 +155,6 @@ namespace UnityEngine
             if (parent != null) go.transform.SetParent(parent, false);
             go.transform.localPosition = source.transform.localPosition;
             go.transform.localRotation = source.transform.localRotation;
-            go.transform.localScale = source.transform.localScale;
             if (source.transform is RectTransform rect) ((RectTransform)go.transform).sizeDelta = rect.sizeDelta;
             foreach (var component in source.components.Skip(1)) map[component] = go.AddComponent(component.GetType());
             foreach (Transform child in source.transform) CloneTree(child.gameObject, go.transform, map);

@@ -152,7 +152,6 @@ namespace UnityEngine
 
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public int childCount => children.Count;

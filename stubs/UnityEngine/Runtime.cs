@@ -75,7 +75,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, V }
+    public enum KeyCode { None, Escape }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch

@@ -66,15 +66,7 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    public class Toggle : Selectable
-    {
-        public class ToggleEvent : UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        bool on = true;
-
-        /// <summary>Raises onValueChanged when the value changes, as Unity's does.</summary>
-        public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
-    }
+    public class Toggle : Selectable { }
 
     public class Slider : Selectable
     {
