@@ -155,16 +155,22 @@ public class LevelPlayTests
         Assert.Equal(1, Parking.wallHitCount);
     }
 
-    [Fact]
-    public void LosingTheLastLifeEndsTheLevel()
+    /// <summary>Three settled wall hits; the end panel is still 0.1 s away.</summary>
+    static void SpendAllLives()
     {
-        Game.Level();
         var wall = Obstacle("Wall");
         for (int i = 0; i < 3; i++)
         {
             Hit(wall);
             Host.Run(0.9f);
         }
+    }
+
+    [Fact]
+    public void LosingTheLastLifeEndsTheLevel()
+    {
+        Game.Level();
+        SpendAllLives();
         Assert.False(HUD.endPanel.activeSelf);
         Host.Run(0.1f);
         Assert.True(HUD.endPanel.activeSelf);
@@ -188,12 +194,7 @@ public class LevelPlayTests
 
     static void EndByHits()
     {
-        var wall = Obstacle("Wall");
-        for (int i = 0; i < 3; i++)
-        {
-            Hit(wall);
-            Host.Run(0.9f);
-        }
+        SpendAllLives();
         Host.Run(0.1f);
         Assert.True(HUD.endPanel.activeSelf);
     }
