@@ -21,10 +21,12 @@ public class ContainerDocked : MonoBehaviour
 	public bool moreToLoad;
 
 	/// <summary>
-	/// Shared by every ContainerDocked instance and never reset here, so it keeps counting across
-	/// all of them.
+	/// Shared by every ContainerDocked instance of one attempt; it counts from 0 again when a new
+	/// ParkingManager, a new load of the level, docks its first container.
 	/// </summary>
 	private static int loadedCount;
+
+	private static ParkingManager countedFor;
 
 	private bool once = true;
 
@@ -124,12 +126,17 @@ public class ContainerDocked : MonoBehaviour
 	private void CallOnce()
 	{
 		once = false;
+		if (countedFor != parkingManager)
+		{
+			countedFor = parkingManager;
+			loadedCount = 0;
+		}
 		if (moreToLoad)
 		{
 			loadedCount++;
 			dockedSound.Play();
 			// With moreToLoad, points come only on the third docked container across all
-			// instances, e.g. counts 1 and 2 score nothing.
+			// instances of the attempt, e.g. counts 1 and 2 score nothing.
 			if (loadedCount == 3)
 			{
 				parkingManager.collectedCoin++;

@@ -51,28 +51,20 @@ public class LevelMenu : MonoBehaviour
             muteBtn.SetActive(false);
             musicBtn.SetActive(true);
             bgm.SetActive(true);
-            // Called by hand after activation, because Unity runs Start only once per component.
-            bgm.GetComponent<MusicManager>().Start();
         }
 
         // Controller
         if (PlayerPrefs.GetInt("Controller") == 1)
         {
-            controllerButtons[0].GetComponent<Button>().interactable = false;
-            controllerButtons[1].GetComponent<Button>().interactable = true;
-            controllerButtons[2].GetComponent<Button>().interactable = true;
+            SetAccelerometer();
         }
         else if (PlayerPrefs.GetInt("Controller") == 2)
         {
-            controllerButtons[1].GetComponent<Button>().interactable = false;
-            controllerButtons[0].GetComponent<Button>().interactable = true;
-            controllerButtons[2].GetComponent<Button>().interactable = true;
+            SetSteering();
         }
         else if (PlayerPrefs.GetInt("Controller") == 3)
         {
-            controllerButtons[2].GetComponent<Button>().interactable = false;
-            controllerButtons[0].GetComponent<Button>().interactable = true;
-            controllerButtons[1].GetComponent<Button>().interactable = true;
+            SetArrow();
         }
     }
    
@@ -142,7 +134,7 @@ public class LevelMenu : MonoBehaviour
         muteBtn.SetActive(false);
         musicBtn.SetActive(true);
         bgm.SetActive(true);
-        // Called by hand for the same reason as in Start.
+        // Called by hand: Unity runs Start only once per component, and it has run by now.
         bgm.GetComponent<MusicManager>().Start();
     }
 

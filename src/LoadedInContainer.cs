@@ -2,7 +2,8 @@ using _1EasyParking.Scripts;
 using UnityEngine;
 
 /// <summary>
-/// Scores a SemiTray or Container docked into the container, counted across all instances.
+/// Scores a SemiTray or Container docked into the container, counted across all instances of
+/// one attempt.
 /// </summary>
 public class LoadedInContainer : MonoBehaviour
 {
@@ -17,6 +18,8 @@ public class LoadedInContainer : MonoBehaviour
 	public bool extraDock;
 
 	private static int loadedCount;
+
+	private static ParkingManager countedFor;
 
 	private bool once = true;
 
@@ -56,6 +59,12 @@ public class LoadedInContainer : MonoBehaviour
 	private void CallOnce()
 	{
 		once = false;
+		// A new ParkingManager means a new load of the level, which counts from 0.
+		if (countedFor != parkingManager)
+		{
+			countedFor = parkingManager;
+			loadedCount = 0;
+		}
 		loadedCount++;
 		dockedSound.Play();
 		parkingManager.collectedCoin++;

@@ -559,7 +559,7 @@ public class ParkingManager : MonoBehaviour
         #endregion
 
         value = points;
-        currentBalanceValue += value;                                                           //Refresh the coin value
+        currentBalanceValue = PlayerPrefs.GetInt(key) + value;                                  //Refresh the coin value from the balance as saved now
         // Points can be negative with many hits, and then the saved balance goes down.
         PlayerPrefs.SetInt(key, currentBalanceValue);                                           //Save the new balance
         value = 0;                                                                              //Reset the coin store value

@@ -1,4 +1,3 @@
-using System.Reflection;
 using _1EasyParking.Scripts;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -45,8 +44,6 @@ public class CargoTests
     }
 
     static void Touch(Component receiver, string message, Collider other) => Host.Physics(receiver.gameObject, message, other);
-
-    static void ResetCount<T>() => typeof(T).GetField("loadedCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
 
     [Fact]
     public void DockingSpots_TurnRedWhileOccupied()
@@ -139,7 +136,6 @@ public class CargoTests
     public void ContainerDocked_LocksOrFreezesAndMoreToLoadScoresOnTheThird()
     {
         Game.Level();
-        ResetCount<ContainerDocked>();
         var locking = Dock<ContainerDocked>(Spot().gameObject);
         locking.loadOn = true;
         var freezing = Dock<ContainerDocked>(Spot().gameObject);
@@ -166,19 +162,25 @@ public class CargoTests
         }
     }
 
-    [Fact]
-    public void LoadedInContainer_FixesTraysToTheTrailerAndHighlightsTheLastLoad()
+    /// <summary>A trailer with its hidden highlight, and its SemiLoad dock behind a free barrel spot.</summary>
+    static TrailerCollision Trailer()
     {
-        Game.Level();
-        ResetCount<LoadedInContainer>();
-        Parking.numCoin = 2;
         var trailer = Scenes.Make<TrailerCollision>("Trailer");
         trailer.gameObject.AddComponent<Rigidbody>();
         trailer.highLightObj = Scenes.Make("Highlight", null, false);
         var barrels = Scenes.Make<MeshRenderer>("Barrels").gameObject.AddComponent<LoadInContainer>();
         barrels.dock = true;
-        var semiLoad = Scenes.Make<LoadedInContainer>("SemiLoad", trailer.transform);
-        semiLoad.docking = barrels.gameObject;
+        Scenes.Make<LoadedInContainer>("SemiLoad", trailer.transform).docking = barrels.gameObject;
+        return trailer;
+    }
+
+    [Fact]
+    public void LoadedInContainer_FixesTraysToTheTrailerAndHighlightsTheLastLoad()
+    {
+        Game.Level();
+        Parking.numCoin = 2;
+        var trailer = Trailer();
+        var semiLoad = trailer.GetComponentInChildren<LoadedInContainer>();
         var spot = Spot();
         var containerLoad = Scenes.Make<LoadedInContainer>("ContainerLoad", trailer.transform);
         (containerLoad.docking, containerLoad.extraDock) = (spot.gameObject, true);
@@ -193,6 +195,40 @@ public class CargoTests
         Touch(containerLoad, "OnCollisionEnter", container);
         Assert.True(container.GetComponent<Rigidbody>().isKinematic);
         Assert.True(Parking.transform.GetChild(0).gameObject.activeSelf);
+    }
+
+    /// <summary>A level with 3 loads: a trailer taking one semi tray, and three stacked containers.</summary>
+    static void ThreeLoads()
+    {
+        Parking.numCoin = 3;
+        Trailer();
+        for (int i = 0; i < 3; i++)
+        {
+            var stacked = Dock<ContainerDocked>(Spot().gameObject);
+            (stacked.moreToLoad, stacked.name) = (true, "Stack" + i);
+        }
+    }
+
+    static void Load(string dock, string cargo) => Touch(Game.Find(dock).transform, "OnCollisionEnter", Cargo(cargo));
+
+    [Fact]
+    public void LoadCounts_StartFromZeroWhenTheLevelIsRestarted()
+    {
+        Game.Level(extra: ThreeLoads);
+        Load("SemiLoad", "SemiTray");
+        Load("Stack0", "Container");
+        Load("Stack1", "Container");
+        Game.Press("PauseButton");
+        Game.Press("RestartButton");
+        Game.Press("RestartYes");
+        Host.Frame();
+        Load("SemiLoad", "SemiTray");
+        Load("Stack0", "Container");
+        Assert.False(Game.Find<TrailerCollision>().highLightObj.activeSelf);
+        Assert.Equal(1, Parking.collectedCoin);
+        Load("Stack1", "Container");
+        Load("Stack2", "Container");
+        Assert.Equal(2, Parking.collectedCoin);
     }
 
     [Fact]

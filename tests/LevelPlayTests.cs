@@ -270,6 +270,15 @@ public class LevelPlayTests
     }
 
     [Fact]
+    public void CoinsBoughtDuringALevelStayInTheScoredBalance()
+    {
+        Game.Level("Level2", () => PlayerPrefs.SetInt("StoreTotalValue", 100));
+        Game.Find<IAPManager>().BuyCoins();
+        Game.Park(Truck.transform, Zone());
+        Assert.Equal(60300, PlayerPrefs.GetInt("StoreTotalValue"));
+    }
+
+    [Fact]
     public void SavedExtraLivesAddToTheStartingLives()
     {
         Game.Level(saved: () => PlayerPrefs.SetInt("ExtraLives", 2));

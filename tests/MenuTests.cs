@@ -12,10 +12,9 @@ public class MenuTests
     public void Music_MuteAndUnmute()
     {
         Game.Start();
-        Assert.True(Music.isPlaying);
-        int played = Music.played.Count;
+        Assert.Single(Music.played);
         Host.Run(121f, 0.5f);
-        Assert.True(Music.played.Count > played);
+        Assert.Equal(2, Music.played.Count);
         Game.Press("MusicButton");
         Assert.Equal(1, PlayerPrefs.GetInt("Mute"));
         Assert.True(Menu.muteBtn.activeSelf);
@@ -49,8 +48,8 @@ public class MenuTests
             for (int j = 0; j < 3; j++) Assert.Equal(j != i, buttons[j].interactable);
             Assert.Equal(i + 1, PlayerPrefs.GetInt("Controller"));
         }
-        Menu.SetSteering();
-        Game.Load("Home");
+        Game.Start(() => PlayerPrefs.SetInt("Controller", 2));
+        Assert.Equal((false, true), (RCC_Settings.Instance.useAccelerometerForSteering, RCC_Settings.Instance.useSteeringWheelForSteering));
         Assert.False(Menu.controllerButtons[1].interactable);
         Assert.True(Menu.controllerButtons[0].interactable && Menu.controllerButtons[2].interactable);
         Menu.controllerButtons[0].GetComponent<SetInActive>().GetParentObject();
