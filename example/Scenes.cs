@@ -4,6 +4,7 @@ using Assets.SimpleAndroidNotifications;
 using taecg.tools.mobileFastShadow;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
 /// <summary>
@@ -17,7 +18,7 @@ public static class Scenes
     /// <summary>Adds the scenes in build order; extra, when given, adds to a scene after its layout.</summary>
     public static void Register(Action<string> extra = null)
     {
-        Action[] builders = { Home, Level, Level, Loading, Spinner };
+        Action[] builders = { Home, () => Level(), () => Level(last: true), Loading, Spinner };
         for (int i = 0; i < BuildOrder.Length; i++)
         {
             string name = BuildOrder[i];
@@ -50,13 +51,27 @@ public static class Scenes
     public static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
     public static Text MakeText(string name, Transform parent) => Make<Text>(name, parent);
 
+    /// <summary>A codeless store button, as the "IAP Listener" set-up uses: its name serves as its productId.</summary>
+    static Button StoreButton(string name, Transform parent, UnityAction bought, UnityAction failed)
+    {
+        var button = MakeButton(name, parent);
+        var store = button.gameObject.AddComponent<IAPButton>();
+        store.productId = name;
+        store.onPurchaseComplete.AddListener(product => bought());
+        store.onPurchaseFailed.AddListener(product => failed());
+        return button;
+    }
+
     static IAPManager IapListener(Transform buttonsParent)
     {
         var iap = Make<IAPManager>("IAP Listener");
         iap.buyButtons = buttonsParent == null ? new Button[0] : new[]
         {
-            MakeButton("BuyNoAds", buttonsParent), MakeButton("BuyUnlockAll", buttonsParent), MakeButton("BuyGoldenTruck", buttonsParent),
+            StoreButton("BuyNoAds", buttonsParent, iap.OnRemoveAds, iap.OnRemoveAdsFailed),
+            StoreButton("BuyUnlockAll", buttonsParent, iap.UnlockAllLevels, iap.UnlockAllLevelsFailed),
+            StoreButton("BuyGoldenTruck", buttonsParent, iap.BuyGoldenSuccess, iap.BuyGoldenFailed),
         };
+        if (buttonsParent != null) StoreButton("BuyCoins", buttonsParent, iap.BuyCoins, iap.BuyCoinFailed);
         return iap;
     }
 
@@ -109,7 +124,8 @@ public static class Scenes
         MakeButton("AdvancedButton", menu.operatingMenu.transform, menu.Advanced);
         MakeButton("BackButton", menu.advancedMenu.transform, menu.BackToOperating);
         MakeButton("JumpToShopButton", menu.advancedMenu.transform, menu.JumpToShop);
-        MakeButton("HomeButton", menu.shopPanel.transform, menu.HomeButton);
+        foreach (var panel in new[] { menu.shopPanel, menu.controlPanel, menu.creditPanel, menu.helpPanel, menu.parkingMenu })
+            MakeButton("HomeButton", panel.transform, menu.HomeButton);
 
         var reward = Make<DailyReward>("DailyRewardPanel", t);
         MakeButton("SpinButton", reward.transform, reward.GotoSpinnerScene);
@@ -151,10 +167,10 @@ public static class Scenes
             MakeButton("MainMenuButton", Make(result, panel, false).transform, wheel.MainMenu);
     }
 
-    /// <summary>Level1 and Level2: the HUD, one park zone and one truck.</summary>
-    public static void Level()
+    /// <summary>Level1 and Level2: the HUD, one park zone and one truck. The last level of the build has no Next.</summary>
+    public static void Level(bool last = false)
     {
-        IapListener(null);
+        var iap = IapListener(null);
         var hud = Make("HUD").transform;
         var scene = hud.gameObject.AddComponent<MySceneManager>();
         var status = Make("StatusCanvas", hud).transform;
@@ -171,8 +187,7 @@ public static class Scenes
         MakeButton("RestartButton", status).gameObject.AddComponent<NonRewardAds>();
         MakeButton("MenuButton", status).gameObject.AddComponent<NonRewardAdsMenu>();
         MakeButton("SkipLevelButton", status).gameObject.AddComponent<SkipNonRewardedAd>();
-        MakeButton("ResetButton", status, scene.CheckReadyToReset);
-        Make("Help_Panel", hud);
+        MakeButton("CloseButton", Make("Help_Panel", hud).transform, scene.CloseHelpPanel);
 
         scene.nextPanel = Make("NextPanel", hud, false);
         var next = scene.nextPanel.transform;
@@ -184,7 +199,8 @@ public static class Scenes
         scene.trafficDamagePenaltyText = MakeText("TrafficDamagePenalty", next);
         scene.totalRewardText = MakeText("TotalReward", next);
         scene.numLevelCompleteText = MakeText("LevelComplete", next);
-        MakeButton("NextButton", next).gameObject.AddComponent<NonRewardedNext>();
+        if (!last) MakeButton("NextButton", next).gameObject.AddComponent<NonRewardedNext>();
+        MakeButton("MenuButton", next).gameObject.AddComponent<NonRewardAdsMenu>();
 
         scene.pausePanel = Make("PausePanel", hud, false);
         var pause = scene.pausePanel.transform;
@@ -197,6 +213,7 @@ public static class Scenes
         MakeButton("ResumeButton", scene.mainButtons.transform, scene.Resume);
         MakeButton("RestartButton", scene.mainButtons.transform, scene.RestartSceneWarning);
         MakeButton("MenuButton", scene.mainButtons.transform, scene.MenuWarning);
+        MakeButton("ResetButton", scene.mainButtons.transform, scene.CheckReadyToReset);
         MakeButton("RestartYes", scene.warningRestart.transform, scene.RestartYes);
         MakeButton("RestartNo", scene.warningRestart.transform, scene.RestartNo);
         MakeButton("MenuYes", scene.warningMenu.transform, scene.MenuYes);
@@ -211,8 +228,14 @@ public static class Scenes
         MakeButton("ExtraLifeButton", end).gameObject.AddComponent<RewardedAds>();
         MakeButton("RestartAdButton", end).gameObject.AddComponent<NonRewardedRestartAd>();
         MakeButton("ThreeLivesButton", end, scene.ThreeLivesPanel);
+        MakeButton("TwoLivesButton", end, scene.TwoLives);
+        var golden = Make("GoldenTruckPanel", scene.endPanel.transform, false);
+        MakeButton("GoldenTruckButton", end, scene.BuyGoldeTruckPanel).onClick.AddListener(() => golden.SetActive(true));
+        StoreButton("BuyGoldenTruck", golden.transform, iap.BuyGoldenSuccess, iap.BuyGoldenFailed);
+        MakeButton("CloseButton", golden.transform, scene.CloseBuyPanel).onClick.AddListener(() => golden.SetActive(false));
         MakeButton("BuyLivesButton", scene.confirmPanel.transform, scene.ThreeLives);
         MakeButton("CloseButton", scene.confirmPanel.transform, scene.CloseThreeLivesPanel);
+        StoreButton("BuyCoins", scene.notEnoughCoins.transform, iap.BuyCoins, iap.BuyCoinFailed);
         scene.starSprites = new[] { Sprite("Star1"), Sprite("Star2"), Sprite("Star3") };
         scene.coinsAndPackSprites = new[] { Sprite("Coin"), Sprite("Pack") };
 

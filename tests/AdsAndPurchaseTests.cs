@@ -142,29 +142,33 @@ public class AdsAndPurchaseTests
         Assert.True(Button("ExtraLifeButton").interactable);
     }
 
+    static readonly string[] ShopButtons = { "BuyNoAds", "BuyUnlockAll", "BuyGoldenTruck", "BuyCoins" };
+
     [Fact]
-    public void Purchases_SetKeepGreyAndFail()
+    public void ShopButtons_FailUnpaidAndWhenPaidGreyAndAreRestoredOnTheNextStart()
     {
         Game.Start();
         Assert.True(Monetization.isInitialized);
         var iap = Game.Find<IAPManager>();
-        iap.OnRemoveAds();
-        iap.UnlockAllLevels();
-        iap.BuyGoldenSuccess();
-        Assert.True(iap.removeAds && iap.unlockLevels && iap.goldenLive);
+        Game.Press("ShopButton");
+        foreach (var name in ShopButtons) Game.Press(name);
+        Assert.False(iap.removeAds || iap.unlockLevels || iap.goldenLive);
+        Assert.All(new[] { "BuyLevels", "BuyUnlockAll", "BuyGoldenTruck" }, key => Assert.True(PlayerPrefs.HasKey(key) && !PrefCrypt.GetBool(key)));
+        Assert.All(iap.buyButtons, b => Assert.True(b.interactable));
+        Assert.Equal(0, PlayerPrefs.GetInt("StoreTotalValue"));
+        Host.StorePays = true;
+        foreach (var name in ShopButtons) Game.Press(name);
         Assert.All(iap.buyButtons, b => Assert.False(b.interactable));
         Assert.Equal(new[] { "Bought_No_Ads", "Bought_Unlock_Levels", "Bought_Truck" }, FB.LoggedEvents);
+        Assert.Equal(60000, PlayerPrefs.GetInt("StoreTotalValue"));
         Assert.NotEqual("1", PlayerPrefs.GetString("BuyLevels"));
-        Game.Load("Home");
+        Application.Quit();
+        Host.Reset(Game.DataPath);
+        Scenes.Register();
+        Host.Start();
         iap = Game.Find<IAPManager>();
         Assert.True(iap.removeAds && iap.unlockLevels && iap.goldenLive);
         Assert.All(iap.buyButtons, b => Assert.False(b.interactable));
-        iap.OnRemoveAdsFailed();
-        iap.UnlockAllLevelsFailed();
-        iap.BuyGoldenFailed();
-        Assert.False(iap.removeAds || iap.unlockLevels || iap.goldenLive);
-        Assert.All(iap.buyButtons, b => Assert.True(b.interactable));
-        Assert.False(PrefCrypt.GetBool("BuyGoldenTruck"));
     }
 
     /// <summary>The store's id for a product, read from the handler's own literals.</summary>

@@ -234,6 +234,39 @@ public class LevelPlayTests
     }
 
     [Fact]
+    public void LevelButtons_HelpCoinsFromTheNoticeKeptWhenScoredGoldenTruckOfferTwoLivesAndTheLastLevelsMenu()
+    {
+        Game.Level("Level2");
+        Game.Press("CloseButton");
+        Assert.False(Game.Find("Help_Panel"));
+        EndByHits();
+        Game.Press("ThreeLivesButton");
+        Game.Press("BuyLivesButton");
+        Game.Press("BuyCoins");
+        Assert.Equal("0", HUD.steerValueText.text);
+        Host.StorePays = true;
+        Game.Press("BuyCoins");
+        Assert.Equal("60000", HUD.steerValueText.text);
+        Game.Press("CloseButton");
+        Game.Press("GoldenTruckButton");
+        Assert.False(HUD.endSubPanel.activeSelf);
+        Game.Press("BuyGoldenTruck");
+        Assert.True(PrefCrypt.GetBool("BuyGoldenTruck"));
+        Game.Press("CloseButton");
+        Assert.True(HUD.endSubPanel.activeSelf && !Game.Find("GoldenTruckPanel"));
+        Game.Press("TwoLivesButton");
+        Assert.Equal(2, HUD.lives);
+        Assert.False(HUD.endPanel.activeSelf);
+        Host.Run(0.1f);
+        Game.Park(Truck.transform, Zone());
+        Assert.Equal(60000 + 110, PlayerPrefs.GetInt("StoreTotalValue"));
+        Host.Frame();
+        Assert.False(Game.Find("NextButton"));
+        Game.Press("MenuButton");
+        Assert.Equal("LoadingScene", Game.Scene);
+    }
+
+    [Fact]
     public void OneAndTwoLivesResumeAndCarryTheirPenalties()
     {
         foreach (var (grant, penalty) in new (System.Action, string)[] { (() => HUD.OneLife(), "60"), (() => HUD.TwoLives(), "45") })
@@ -249,33 +282,30 @@ public class LevelPlayTests
         }
     }
 
+    static void Reset()
+    {
+        Game.Press("PauseButton");
+        Game.Press("ResetButton");
+    }
+
     [Fact]
     public void TheResetButtonCostsALifeAndMovesTheTruckBackUntilTheLastLife()
     {
         Game.Level();
         var start = Truck.transform.position;
         Truck.transform.position = new Vector3(5, 0, 5);
-        Game.Press("ResetButton");
+        Reset();
         Assert.Equal(start, Truck.transform.position);
         Assert.Equal(1, Parking.wallHitCount);
-        Assert.False(LifeShown(2));
+        Assert.False(LifeShown(2) || HUD.pausePanel.activeSelf);
         Host.Run(1f);
-        Game.Press("ResetButton");
+        Reset();
         Assert.Equal(1, Parking.nLife);
         Host.Run(1f);
         Truck.transform.position = new Vector3(5, 0, 5);
-        HUD.CheckReadyToReset();
-        Assert.True(HUD.pausePanel.transform.GetChild(4).gameObject.activeSelf);
+        Reset();
+        Assert.True(HUD.pausePanel.activeInHierarchy && HUD.pausePanel.transform.GetChild(4).gameObject.activeInHierarchy);
         Assert.Equal(new Vector3(5, 0, 5), Truck.transform.position);
-    }
-
-    [Fact]
-    public void CoinsBoughtDuringALevelStayInTheScoredBalance()
-    {
-        Game.Level("Level2", () => PlayerPrefs.SetInt("StoreTotalValue", 100));
-        Game.Find<IAPManager>().BuyCoins();
-        Game.Park(Truck.transform, Zone());
-        Assert.Equal(60300, PlayerPrefs.GetInt("StoreTotalValue"));
     }
 
     [Fact]

@@ -35,12 +35,13 @@ public class StartTests
         Game.Press("HomeButton");
         Assert.False(Shown(menu.shopPanel));
         Assert.True(Shown(menu.homePanel));
-        foreach (var (button, panel) in new[] { ("ShopButton", menu.shopPanel), ("ControlButton", menu.controlPanel), ("CreditsButton", menu.creditPanel), ("HelpButton", menu.helpPanel) })
+        foreach (var (button, panel) in new[] { ("ShopButton", menu.shopPanel), ("ControlButton", menu.controlPanel), ("CreditsButton", menu.creditPanel), ("HelpButton", menu.helpPanel), ("PlayButton", menu.parkingMenu) })
         {
-            menu.HomeButton();
             Game.Press(button);
             Assert.False(Shown(menu.homePanel));
             Assert.True(Shown(panel));
+            Game.Press("HomeButton");
+            Assert.True(Shown(menu.homePanel) && !Shown(panel));
         }
     }
 

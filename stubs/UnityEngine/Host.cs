@@ -1,7 +1,7 @@
 // The host's side of the stand-in engine (not Unity API): what the Unity player does around the
 // scripts. It registers scenes in build order, loads the first, runs frames at a fixed step,
 // delivers physics messages, holds keys and touches, says which ads are ready and how they end,
-// builds store products, and resets everything between runs.
+// builds store products, says whether the store pays, and resets everything between runs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +29,7 @@ namespace UnityEngine
             Monetization.Monetization.shown.Clear();
             Monetization.Monetization.result = ShowResult.Finished;
             Monetization.Monetization.isInitialized = false;
+            StorePays = false;
             Resetting?.Invoke();
         }
 
@@ -68,5 +69,8 @@ namespace UnityEngine
         public static ShowResult AdResult { set => Monetization.Monetization.result = value; }
         public static IReadOnlyList<string> AdsShown => Monetization.Monetization.shown;
         public static Product Product(string id, bool hasReceipt) => new Product(id, hasReceipt);
+
+        /// <summary>Whether the store takes payment for a codeless IAPButton; false after every Reset.</summary>
+        public static bool StorePays;
     }
 }

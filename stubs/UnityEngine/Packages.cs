@@ -1,8 +1,11 @@
 // Stand-ins for the Unity packages that the game imports: the ads service (Monetization), the
 // legacy Advertisements namespace and the store (Purchasing). No network: an ad is ready only
 // where the host says so (Host.SetAdReady), a shown ad ends as the host says (Host.AdResult), and
-// the store grants nothing; only the host's Host.Product builds a Product with a receipt.
+// the store grants nothing; only the host's Host.Product builds a Product with a receipt, and a
+// codeless IAPButton is answered paid only while the host says the store pays (Host.StorePays).
 using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace UnityEngine.Monetization
 {
@@ -66,5 +69,25 @@ namespace UnityEngine.Purchasing
         internal Product(string id, bool hasReceipt) { definition = new ProductDefinition(id); this.hasReceipt = hasReceipt; }
         public ProductDefinition definition { get; }
         public bool hasReceipt { get; }
+    }
+
+    /// <summary>
+    /// A codeless store button: a press of the Button on its object asks the store for productId.
+    /// Unpaid, it answers onPurchaseFailed and grants nothing; while Host.StorePays, it answers
+    /// onPurchaseComplete with a Product that has a receipt.
+    /// </summary>
+    public class IAPButton : MonoBehaviour
+    {
+        public string productId;
+        public UnityEvent<Product> onPurchaseComplete = new UnityEvent<Product>();
+        public UnityEvent<Product> onPurchaseFailed = new UnityEvent<Product>();
+
+        void Awake() => GetComponent<Button>().onClick.AddListener(Purchase);
+
+        void Purchase()
+        {
+            if (Host.StorePays) onPurchaseComplete.Invoke(new Product(productId, true));
+            else onPurchaseFailed.Invoke(new Product(productId, false));
+        }
     }
 }
