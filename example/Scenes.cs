@@ -226,11 +226,13 @@ public static class Scenes
         scene.notEnoughCoins = Make("NotEnoughCoins", scene.confirmPanel.transform, false);
         var end = scene.endSubPanel.transform;
         MakeButton("ExtraLifeButton", end).gameObject.AddComponent<RewardedAds>();
-        MakeButton("RestartAdButton", end).gameObject.AddComponent<NonRewardedRestartAd>();
+        var restartAd = MakeButton("RestartAdButton", end).gameObject.AddComponent<NonRewardedRestartAd>();
         MakeButton("ThreeLivesButton", end, scene.ThreeLivesPanel);
         MakeButton("TwoLivesButton", end, scene.TwoLives);
         var golden = Make("GoldenTruckPanel", scene.endPanel.transform, false);
-        MakeButton("GoldenTruckButton", end, scene.BuyGoldeTruckPanel).onClick.AddListener(() => golden.SetActive(true));
+        var goldenTruckButton = MakeButton("GoldenTruckButton", end, scene.BuyGoldeTruckPanel);
+        goldenTruckButton.onClick.AddListener(() => golden.SetActive(true));
+        goldenTruckButton.onClick.AddListener(restartAd.LogPromoTruck);
         StoreButton("BuyGoldenTruck", golden.transform, iap.BuyGoldenSuccess, iap.BuyGoldenFailed);
         MakeButton("CloseButton", golden.transform, scene.CloseBuyPanel).onClick.AddListener(() => golden.SetActive(false));
         MakeButton("BuyLivesButton", scene.confirmPanel.transform, scene.ThreeLives);

@@ -249,6 +249,7 @@ public class LevelPlayTests
         Assert.Equal("60000", HUD.steerValueText.text);
         Game.Press("CloseButton");
         Game.Press("GoldenTruckButton");
+        Assert.Single(FB.LoggedEvents, "A_Promo");
         Assert.False(HUD.endSubPanel.activeSelf);
         Game.Press("BuyGoldenTruck");
         Assert.True(PrefCrypt.GetBool("BuyGoldenTruck"));
