@@ -113,7 +113,7 @@ public class AIManager : MonoBehaviour
     {
         Vector3 offset = new Vector3(0f, 0.8f, 0f);
 
-        if (Physics.CheckSphere(spawnPonits[randomNum].position + offset, spawnRadius, 0, QueryTriggerInteraction.Ignore))
+        if (Physics.CheckSphere(spawnPonits[randomNum].position + offset, spawnRadius, ~0, QueryTriggerInteraction.Ignore))
         {          
         }
         else

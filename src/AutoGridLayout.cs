@@ -35,8 +35,8 @@ public class AutoGridLayout : GridLayoutGroup
             }
 
             // Uses float division, so 7 children over 3 columns gives ceil(2.33), which is 3 rows.
-            // With no children this count is 0.
-            fRowCount = Mathf.CeilToInt(transform.childCount / fColumnCount);
+            // With no children this still counts one row.
+            fRowCount = Mathf.Max(1, Mathf.CeilToInt(transform.childCount / fColumnCount));
         }
         else
         {
@@ -46,7 +46,7 @@ public class AutoGridLayout : GridLayoutGroup
                 fRowCount = 1;
             }
 
-            fColumnCount = Mathf.CeilToInt(transform.childCount / fRowCount);
+            fColumnCount = Mathf.Max(1, Mathf.CeilToInt(transform.childCount / fRowCount));
         }
 
         // For example, height 500, 3 rows, spacing 10 and padding 20+20 give (500 - 20 - 40) / 3 ≈

@@ -29,7 +29,7 @@ public class ChildTrigger : MonoBehaviour
             {
               // A vehicle or rod entering makes the parent collider solid, and leaving makes it a
               // trigger again.
-              GetComponentInParent<Collider>().isTrigger = false;
+              transform.parent.gameObject.GetComponent<Collider>().isTrigger = false;
             }
         }   
     }

@@ -18,14 +18,15 @@ public class DailyReward : MonoBehaviour
         if (PlayerPrefs.HasKey("PlayDate"))
         {
             var stringDate = PlayerPrefs.GetString("PlayDate");
-            // The date is parsed with the current culture, the same one that wrote it.
-            System.DateTime oldDate = System.Convert.ToDateTime(stringDate);
+            // The date is written and parsed in the invariant culture, so a change of device
+            // language or region still reads it.
+            System.DateTime oldDate = System.Convert.ToDateTime(stringDate, System.Globalization.CultureInfo.InvariantCulture);
             newDate = System.DateTime.Now;
             System.TimeSpan difference = newDate.Subtract(oldDate);
             // Days counts whole 24-hour spans, not calendar days. For example, 23 hours gives 0.
             if (difference.Days >= 1)
             {
-                newStringDate = System.Convert.ToString(newDate);
+                newStringDate = System.Convert.ToString(newDate, System.Globalization.CultureInfo.InvariantCulture);
                 PlayerPrefs.SetString("PlayDate", newStringDate);
                 PlayerPrefs.SetInt("ExtraLives", 0);
             }
@@ -49,7 +50,7 @@ public class DailyReward : MonoBehaviour
         int sceneIndex = SceneManager.GetActiveScene().buildIndex;
         PlayerPrefs.SetInt("StoreSceneIndex", sceneIndex);
         newDate = System.DateTime.Now;
-        newStringDate = System.Convert.ToString(newDate);
+        newStringDate = System.Convert.ToString(newDate, System.Globalization.CultureInfo.InvariantCulture);
         PlayerPrefs.SetString("PlayDate", newStringDate);
         // The scene index is saved first so the previous scene can be found again later.
         SceneManager.LoadScene("SpinnerScene");

@@ -10,7 +10,7 @@ public class IdleChild : MonoBehaviour
     void Awake()
     {
         // The parent's rotation is read only once, in Awake.
-        rotation = Quaternion.Euler(-90, 0, transform.parent.rotation.z);
+        rotation = Quaternion.Euler(-90, 0, transform.parent.eulerAngles.z);
     }
 
     // Update is called once per frame

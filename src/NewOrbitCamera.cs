@@ -53,6 +53,8 @@ public class NewOrbitCamera : MonoBehaviour
         Vector3 angles = transform.eulerAngles;
         x = angles.y;
         y = angles.x;
+        currentDistance = distance;
+        desiredDistance = distance;
 
         ingnoreUI = FindObjectOfType<IgnoreUI>();
     }

@@ -361,8 +361,11 @@ public class ParkingManager : MonoBehaviour
             {
                 wallHitCount++;
             }
-            // Collisions with other tags still brake and schedule HitDelay without adding to a
-            // count.
+            else                                                                                            //Other tags cost no life
+            {
+                readyForHit = true;
+                return;
+            }
             vehicles[tempInt].GetComponent<RCC_CarControllerV3>().brakeInput = 1;                           //Brakeinput for handling opening the vehicle brakelights -active-
             vehicles[tempInt].GetComponent<RCC_CarControllerV3>().steerInput = vehicles[tempInt].GetComponent<RCC_CarControllerV3>().steerInput;
 
@@ -603,7 +606,7 @@ public class ParkingManager : MonoBehaviour
 
         //00-Stores Unlock the next scene
         #region Storing Unlocked Scene 
-        if (SceneManager.GetActiveScene().buildIndex < 11)                                              //Only level scenes unlock a next scene
+        if (SceneManager.GetActiveScene().buildIndex <= 36)                                             //Only level scenes unlock a next scene
         {
             // This local key hides the balance key field. StarRatingLabour-style lookups read
             // these keys by scene name.

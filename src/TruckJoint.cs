@@ -24,7 +24,7 @@ public class TruckJoint : MonoBehaviour
             }
         }
 
-        if(!GetComponent<RCC_CarControllerV3>().canControl)
+        if(collideObj.gameObject.tag == "Home" && !GetComponent<RCC_CarControllerV3>().canControl)
         {
             FreeJoints();
             collideObj.rigidbody.mass = 5;

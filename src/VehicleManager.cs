@@ -99,8 +99,8 @@ public class VehicleManager : MonoBehaviour //This script switches between the v
 
     private void Update()
     {
-        // GetKey fires every frame the key is held, and each stopped frame switches again.
-        if (Input.GetKey("v"))
+        // GetKeyDown fires once per press, so holding the key switches only once.
+        if (Input.GetKeyDown("v"))
         {
             SwitchVehicleButton();
         }

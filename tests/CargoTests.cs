@@ -448,6 +448,10 @@ public class CargoTests
         truck.canControl = false;
         Touch(truck, "OnCollisionStay", home);
         Assert.Equal(5, home.GetComponent<Rigidbody>().mass);
+        var other = Cargo("Container");
+        Touch(truck, "OnCollisionStay", other);
+        Touch(truck, "OnCollisionStay", Tagged("Ground"));
+        Assert.Equal(1, other.GetComponent<Rigidbody>().mass);
     }
 
     [Fact]
@@ -462,7 +466,8 @@ public class CargoTests
         var entry = Scenes.Make<AllowEntery>("Entry", box.transform);
         var exit = Scenes.Make<StopExist>("Exit", box.transform);
         var guard = Scenes.Make<BoxCollider>("Guard");
-        var child = Scenes.Make<ChildTrigger>("Sensor", guard.transform);
+        var child = Scenes.Make<BoxCollider>("Sensor", guard.transform).gameObject.AddComponent<ChildTrigger>();
+        child.GetComponent<Collider>().isTrigger = true;
         Host.Frame();
         var car = Tagged("Vehicle");
         Touch(entry, "OnTriggerStay", car);
@@ -487,6 +492,7 @@ public class CargoTests
         guard.isTrigger = true;
         Touch(child, "OnTriggerEnter", Tagged("Rod"));
         Assert.False(guard.isTrigger);
+        Assert.True(child.GetComponent<Collider>().isTrigger);
         Touch(child, "OnTriggerExit", car);
         Assert.True(guard.isTrigger);
     }

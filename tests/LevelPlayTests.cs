@@ -113,6 +113,7 @@ public class LevelPlayTests
         Game.Level();
         var wall = Obstacle("Wall");
         var lifeLost = Parking.GetComponents<AudioSource>()[1];
+        Hit(Obstacle("Untagged"));
         Hit(wall);
         Host.Run(0.2f);
         Hit(wall);

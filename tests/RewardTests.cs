@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
 using Facebook.Unity;
@@ -11,7 +12,7 @@ public class RewardTests
 
     static Action PlayedHoursAgo(int hours) => () =>
     {
-        PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Now.AddHours(-hours)));
+        PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Now.AddHours(-hours), CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt("ExtraLives", 2);
     };
 
@@ -23,7 +24,7 @@ public class RewardTests
         Game.Press("SpinButton");
         Assert.Equal("SpinnerScene", Game.Scene);
         Assert.Equal(0, PlayerPrefs.GetInt("StoreSceneIndex"));
-        Assert.True((DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("PlayDate"))).TotalMinutes < 1);
+        Assert.True((DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("PlayDate"), CultureInfo.InvariantCulture)).TotalMinutes < 1);
         Assert.Contains("Daily_Rewarded", FB.LoggedEvents);
     }
 
@@ -36,7 +37,7 @@ public class RewardTests
         Game.Start(PlayedHoursAgo(25));
         Assert.True(RewardShown);
         Assert.Equal(0, PlayerPrefs.GetInt("ExtraLives"));
-        Assert.True((DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("PlayDate"))).TotalMinutes < 1);
+        Assert.True((DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("PlayDate"), CultureInfo.InvariantCulture)).TotalMinutes < 1);
         Game.Start(() => PrefCrypt.SetBool("BuyGoldenTruck", true));
         Assert.False(RewardShown);
     }

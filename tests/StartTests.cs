@@ -67,5 +67,9 @@ public class StartTests
         Assert.Equal(3, PlayerPrefs.GetInt("Level1"));
         Assert.Equal(1, PlayerPrefs.GetInt("Level1+1_Unlock"));
         Assert.Equal(600, PlayerPrefs.GetInt("StoreTotalValue"));
+        Game.Level("Level11");
+        parking = Game.Find<ParkingManager>();
+        Game.Park(parking.vehicles[0], parking.transform.GetChild(0));
+        Assert.Equal(1, PlayerPrefs.GetInt("Level11+1_Unlock"));
     }
 }

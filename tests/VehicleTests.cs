@@ -45,6 +45,7 @@ public class VehicleTests
         Assert.True(Car(1).canControl && Car(1).engineRunning);
         Host.HoldKey("v");
         Host.Frame();
+        Host.Frame();
         Host.ReleaseKey("v");
         Host.Run(0.52f);
         Assert.Same(Car(0).transform, camera.playerCar);
@@ -77,6 +78,7 @@ public class VehicleTests
         ai.spawnPonits = new[] { Scenes.Make("Spawn0").transform, Scenes.Make("Spawn1").transform, Scenes.Make("Spawn2").transform };
         ai.spawnPonits[0].position = new Vector3(50, 0, 0);
         var prefab = Scenes.Make<Rigidbody>("AICar");
+        prefab.gameObject.AddComponent<BoxCollider>();
         prefab.velocity = moving ? new Vector3(0, 0, 5) : Vector3.zero;
         prefab.gameObject.AddComponent<RCC_AICarController>();
         prefab.gameObject.AddComponent<RCC_CarControllerV3>();
@@ -113,14 +115,16 @@ public class VehicleTests
     {
         Game.Level();
         var ai = Traffic(moving: false);
+        ai.spawnRadius = 1;
+        foreach (var point in ai.spawnPonits) point.position = new Vector3(50, 0, 0);
         ai.spawnAI = true;
-        Host.Run(0.04f);
-        Assert.Equal(1, ai.transform.childCount);
+        Host.Run(0.8f);
+        Assert.Equal(0, ai.transform.childCount);
+        Host.Run(0.3f);
         var hitCar = ai.transform.GetChild(0).gameObject;
         Host.Physics(hitCar, "OnCollisionEnter", Player);
-        Host.Run(0.7f);
+        Host.Run(1.5f);
         Assert.True(hitCar);
-        Host.Run(1f);
         Assert.Equal(1, ai.transform.childCount);
     }
 
@@ -175,7 +179,7 @@ public class VehicleTests
         Host.SetTouches();
         Host.Run(5f);
         Assert.True(Vector3.Distance(new Vector3(30, 1, 0), orbit.transform.eulerAngles) < 0.01f);
-        Assert.Equal(0.6f, Vector3.Distance(orbit.transform.position, orbit.target.position), 3);
+        Assert.Equal(5f, Vector3.Distance(orbit.transform.position, orbit.target.position), 3);
         Assert.Equal(1f, Vector3.Dot(orbit.transform.forward, (orbit.target.position - orbit.transform.position).normalized), 3);
         Host.SetTouches(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(0, -100000) });
         Host.Frame();
@@ -199,6 +203,7 @@ public class VehicleTests
         var rim = Scenes.Make<MatchRotation>("Rim");
         rim.wheel = wheel.transform;
         var parent = Scenes.Make("Body");
+        parent.transform.rotation = Quaternion.Euler(0, 0, 30);
         var idle = Scenes.Make<IdleChild>("Idle", parent.transform);
         var pack = Scenes.Make<ResetPack>("Pack");
         var arrow = Scenes.Make<ArrowIndicator>("Arrow", parent.transform);
@@ -206,7 +211,7 @@ public class VehicleTests
         Assert.Equal(new Vector3(0, 25, 0), rim.transform.localRotation.eulerAngles);
         parent.transform.rotation = Quaternion.Euler(0, 90, 0);
         Host.Frame();
-        Assert.Equal(new Vector3(270, 0, 0), idle.transform.eulerAngles);
+        Assert.True(Vector3.Distance(new Vector3(270, 30, 0), idle.transform.eulerAngles) < 0.01f);
         Assert.Same(Parking.targetCamera.transform, parent.GetComponent<TargetIndicator>().target);
         Assert.Equal("PackIndicator(Clone)", parent.GetComponent<TargetIndicator>().iconLocation.name);
 

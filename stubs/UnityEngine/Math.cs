@@ -107,6 +107,7 @@ namespace UnityEngine
         public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0;
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public static class Random

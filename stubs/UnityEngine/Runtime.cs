@@ -92,7 +92,8 @@ namespace UnityEngine
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
         public static bool GetKey(string name) => keys.ContainsKey(name);
-        public static bool GetKeyDown(KeyCode key) => keys.TryGetValue(key.ToString().ToLowerInvariant(), out int frame) && frame == Engine.frame;
+        public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString().ToLowerInvariant());
+        public static bool GetKeyDown(string name) => keys.TryGetValue(name, out int frame) && frame == Engine.frame;
     }
 
     public class Sprite : Object { }
