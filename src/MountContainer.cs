@@ -25,7 +25,7 @@ public class MountContainer : MonoBehaviour
 		if (container.tag == "Area")
 		{
 			// A scene without HydraulicLimit is allowed; only the trailer flag changes then.
-			if ((bool)hydraulicMain)
+			if (hydraulicMain)
 			{
 				hydraulicMain.mainDown = false;
 			}
@@ -38,7 +38,7 @@ public class MountContainer : MonoBehaviour
 	{
 		if (container.tag == "Area")
 		{
-			if ((bool)hydraulicMain)
+			if (hydraulicMain)
 			{
 				hydraulicMain.mainDown = true;
 			}

@@ -22,7 +22,7 @@ public class StartEngine : MonoBehaviour
 	private void Update()
 	{
 		// docked, once set, is never cleared.
-		if ((bool)base.transform.GetComponentInParent<RCC_CarControllerV3>().GetComponentInChildren<TrailerCollision>())
+		if (base.transform.GetComponentInParent<RCC_CarControllerV3>().GetComponentInChildren<TrailerCollision>())
 		{
 			docked = true;
 		}

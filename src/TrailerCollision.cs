@@ -28,7 +28,7 @@ public class TrailerCollision : MonoBehaviour
 
 	private void OnCollisionEnter(Collision trailer)
 	{
-		if (trailer.collider.tag == "Rod" && rodMove.rodGoingDown && !docking.dock && (bool)hydraulicMain)
+		if (trailer.collider.tag == "Rod" && rodMove.rodGoingDown && !docking.dock && hydraulicMain)
 		{
 			hydraulicMain.mainDown = false;
 		}
@@ -37,7 +37,7 @@ public class TrailerCollision : MonoBehaviour
 	private void OnCollisionExit(Collision container)
 	{
 		// Exit allows lowering for a Rod, or for any contact when the rod is not going down.
-		if ((container.collider.tag == "Rod" || !rodMove.rodGoingDown) && (bool)hydraulicMain)
+		if ((container.collider.tag == "Rod" || !rodMove.rodGoingDown) && hydraulicMain)
 		{
 			hydraulicMain.mainDown = true;
 		}
