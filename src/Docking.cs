@@ -69,7 +69,7 @@ public class Docking : MonoBehaviour
 
 	private void Update()
 	{
-		if ((bool)GetComponentInParent<RCC_CarControllerV3>())
+		if (GetComponentInParent<RCC_CarControllerV3>())
 		{
 			if (GetComponentInParent<RCC_CarControllerV3>().canControl)
 			{
