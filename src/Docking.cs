@@ -25,9 +25,9 @@ public class Docking : MonoBehaviour
 		icon = Object.Instantiate(Resources.Load("SpotIndicator")) as GameObject;
 		// An empty holder keeps the icon under this spot while letting it be positioned apart from
 		// the mesh.
-		GameObject gameObject = new GameObject();
-		gameObject.transform.SetParent(base.transform);
-		icon.transform.SetParent(gameObject.transform);
+		GameObject iconHolder = new GameObject();
+		iconHolder.transform.SetParent(base.transform);
+		icon.transform.SetParent(iconHolder.transform);
 		base.transform.GetComponent<TargetIndicator>().iconLocation = icon.transform;
 		base.transform.GetComponent<TargetIndicator>().target = parkingManager.targetCamera.transform;
 	}
