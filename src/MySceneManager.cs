@@ -116,7 +116,7 @@ public class MySceneManager : MonoBehaviour
                 lives = 1;
                 for (int i = 0; i < livesParent.childCount - 1; i++)
                 {
-                    if (i < 1)
+                    if (i < lives)
                         livesParent.GetChild(i).gameObject.SetActive(true);
                     else
                         livesParent.GetChild(i).gameObject.SetActive(false);

@@ -304,7 +304,6 @@ public class ParkingManager : MonoBehaviour
     {
         mySceneManager.nextPanel.SetActive(true);                                                           //Opening NextMenu
         statusCanvas.SetActive(false);                                                                      //Closing Infostatus bar
-        int sceneIndex = SceneManager.GetActiveScene().buildIndex;                                          //Get SceneIndex Current
 
         // The flags can add up. Every extra life used adds wall hits, which lowers the score in
         // StoreCoinValue.
@@ -441,8 +440,6 @@ public class ParkingManager : MonoBehaviour
         Time.timeScale = 0.01f;                                                                             //Stopped all physics system
         mySceneManager.endPanel.SetActive(true);                                                            //Open the end panel
         mySceneManager.endPanel.GetComponent<Animator>().enabled = true;                                    //Start the end panel animation
-        // endPanelChild is not used after this.
-        Transform endPanelChild = mySceneManager.endPanel.transform.GetChild(1).transform;                      //Animation state finish
         statusCanvas.SetActive(false);                                                                      //Closing current status canvas
 
     }
